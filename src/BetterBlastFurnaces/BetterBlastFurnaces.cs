@@ -71,8 +71,8 @@ namespace BetterBlastFurnaces
             // Make sure we found the object.
             if (smelterPrefab == null)
             {
-                // Without the prefab the lists stay null, and a later blast furnace Awake would
-                // pass null to AddRange.
+                // Without the prefab the lists stay null, and blast furnaces are left as the game
+                // made them until a scene that has it wakes.
                 return;
             }
 
@@ -100,12 +100,12 @@ namespace BetterBlastFurnaces
             smelter.m_secPerProduct = spedUpOres.Contains(oreName) ? fastSmeltSpeed : baseSmeltSpeed;
         }
 
-        // Checks if the provided smelter is the blast furnace.
+        // Checks if the provided smelter is the blast furnace, once the smelter's conversions are known.
         static bool IsBlastFurnace(ref Smelter smelter)
         {
             // Matches the localization token, not the displayed name, so it holds in every
             // language.
-            return smelter.m_name == "$piece_blastfurnace";
+            return smelter.m_name == "$piece_blastfurnace" && newConversions != null;
         }
 
         // Used on Awake()
