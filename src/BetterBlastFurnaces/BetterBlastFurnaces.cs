@@ -65,7 +65,7 @@ namespace BetterBlastFurnaces
                 return;
             }
 
-            // Find and prefab that is named "smelter" and get base conversion list from it.
+            // Find a prefab that is named "smelter" and get base conversion list from it.
             GameObject smelterPrefab = __instance.m_prefabs.Find(prefab => prefab.name == "smelter");
 
             // Make sure we found the object.
